@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace TordeLin
+{
+    public enum RequestId
+    {
+        None,
+        Request    
+    }
+}
