@@ -17,9 +17,7 @@ using Newtonsoft.Json.Linq;
 using PropertyChanged;
 using Brimeto.AuthAPI.View;
 
-using MaterialDesignExtensions.Themes;
 using System.Reflection;
-using Brimeto.Hooks;
 using System.Collections.ObjectModel;
 using System.Threading;
 using System.Threading.Tasks;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.ExtensibleStorage;
 using System.IO;
 
 using Newtonsoft.Json.Linq;

@@ -467,11 +467,4 @@ namespace Brimeto.AuthAPI
             PropertyChanged?.Invoke(this, eventArgs);
         }
     }
-
-
-    public enum LicenseProgressStatus {
-        GetInTouch,
-        UseNumber,
-        Slice
-    };
 }

@@ -35,7 +35,7 @@ namespace Brimeto.Ribbon.SectionCreator
             RevitLinkInstance linkInstance = null;
 
             //retrieve the element from the picked face
-            Element planarFaceElement = Utils.Utils.GetElementFromRef(doc, faceRef, out linkInstance);
+            Element planarFaceElement = Utils.Utils.GetElementFromRef(doc, faceRef, ref linkInstance);
 
             //retrieve all the geometry of the planar face using the function "GetFaceFromElement"
             PlanarFace = Utils.Utils.GetFaceFromElement(planarFaceElement, faceRef, linkInstance) as PlanarFace;
@@ -213,7 +213,7 @@ namespace Brimeto.Ribbon.SectionCreator
      }
 
     [Transaction(TransactionMode.Manual)]
-    public class Command : AbstractCommand<ScrModel, NORRALINRevitNoUIModal<ScrModel>>
+    public class Command : AbstractCommand<ScrModel, Brimeto.AuthAPI.View.NORRALINDummyModalView<ScrModel>>
     {
         public override LeaseManager GetAppInfo() { return UserStatus.Status.LeaseManagerFromAssembly("SectionCreator", Assembly.GetExecutingAssembly(), "<LICENSE_PUBLIC_KEY_JWK>", true); }
     }
