@@ -102,6 +102,17 @@ namespace MiviMex.Tests
         }
 
         [Fact]
+        public void ButtonIsAvailableOnlyWithADocumentOpen()
+        {
+            var uiApplication = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
+            var availability = new Availability();
+            Assert.False(availability.IsCommandAvailable(uiApplication, new CategorySet()));
+
+            uiApplication.ActiveUIDocument = new UIDocument(new Document("Project"));
+            Assert.True(availability.IsCommandAvailable(uiApplication, new CategorySet()));
+        }
+
+        [Fact]
         public void PickThatIsNotAFaceIsRefusedByTheFilter()
         {
             var doc = new Document("Project");
