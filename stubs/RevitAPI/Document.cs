@@ -20,7 +20,6 @@ namespace Autodesk.Revit.DB
         public static ElementId InvalidElementId => new ElementId(-1L);
 
         public long Value { get; }
-        public int IntegerValue => (int)Value;
 
         public static bool operator ==(ElementId a, ElementId b) => a is null ? b is null : a.Equals(b);
         public static bool operator !=(ElementId a, ElementId b) => !(a == b);
@@ -155,8 +154,6 @@ namespace Autodesk.Revit.DB
             return status = TransactionStatus.RolledBack;
         }
 
-        public TransactionStatus GetStatus() => status;
-
         public void Dispose()
         {
             if (status == TransactionStatus.Started)
@@ -236,8 +233,6 @@ namespace Autodesk.Revit.DB
         public FilteredElementCollector WhereElementIsNotElementType() => Where(e => !(e is ElementType));
 
         public ICollection<ElementId> ToElementIds() => this.Select(e => e.Id).ToList();
-
-        public IList<Element> ToElements() => this.ToList();
 
         public IEnumerator<Element> GetEnumerator()
         {

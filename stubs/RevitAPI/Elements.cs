@@ -120,9 +120,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Element> elements = new List<Element>();
 
-        public int Size => elements.Count;
-        public bool IsEmpty => elements.Count == 0;
-
         public bool Insert(Element element)
         {
             if (elements.Contains(element))
@@ -139,9 +136,6 @@ namespace Autodesk.Revit.DB
     public class CategorySet : IEnumerable
     {
         private readonly List<Category> categories = new List<Category>();
-
-        public int Size => categories.Count;
-        public bool IsEmpty => categories.Count == 0;
 
         public bool Insert(Category category)
         {
@@ -224,8 +218,6 @@ namespace Autodesk.Revit.DB
         internal Instance() { }
 
         internal Transform Transform { get; set; } = Transform.Identity;
-
-        public Transform GetTransform() => new Transform(Transform);
 
         public Transform GetTotalTransform() => new Transform(Transform);
     }

@@ -33,9 +33,7 @@ namespace Autodesk.Revit.DB
         public static XYZ operator /(XYZ a, double d) => new XYZ(a.X / d, a.Y / d, a.Z / d);
 
         public XYZ Add(XYZ source) => this + source;
-        public XYZ Subtract(XYZ source) => this - source;
         public XYZ Multiply(double value) => this * value;
-        public XYZ Negate() => -this;
         public double DotProduct(XYZ source) => X * source.X + Y * source.Y + Z * source.Z;
 
         public XYZ CrossProduct(XYZ source)
@@ -88,9 +86,6 @@ namespace Autodesk.Revit.DB
         public XYZ BasisZ { get; }
         public XYZ Origin { get; set; }
 
-        public bool IsIdentity => BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY)
-            && BasisZ.IsAlmostEqualTo(XYZ.BasisZ) && Origin.IsZeroLength();
-
         internal double Determinant => BasisX.DotProduct(BasisY.CrossProduct(BasisZ));
 
         public Transform Inverse
@@ -113,8 +108,6 @@ namespace Autodesk.Revit.DB
         {
             return new Transform(XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ, vector);
         }
-
-        public static Transform CreateRotation(XYZ axis, double angle) => CreateRotationAtPoint(axis, angle, XYZ.Zero);
 
         // Right-hand rule about the axis through the point (Rodrigues' formula).
         public static Transform CreateRotationAtPoint(XYZ axis, double angle, XYZ origin)
@@ -165,17 +158,6 @@ namespace Autodesk.Revit.DB
         public XYZ Normal { get; }
         public XYZ XVec { get; }
         public XYZ YVec { get; }
-
-        public static Plane CreateByNormalAndOrigin(XYZ normal, XYZ origin)
-        {
-            if (normal.IsZeroLength())
-            {
-                throw new Exceptions.ArgumentException("The normal has zero length.");
-            }
-            XYZ n = normal.Normalize();
-            XYZ helper = Math.Abs(n.Z) < 0.9 ? XYZ.BasisZ : XYZ.BasisX;
-            return new Plane(origin, n, helper.CrossProduct(n).Normalize());
-        }
 
         public static Plane CreateByThreePoints(XYZ point1, XYZ point2, XYZ point3)
         {

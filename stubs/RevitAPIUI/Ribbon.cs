@@ -113,8 +113,6 @@ namespace Autodesk.Revit.UI
         public string Name { get; }
         public string Text { get; set; }
         public string ToolTip { get; set; }
-        public string LongDescription { get; set; }
-
         internal ContextualHelp ContextualHelp { get; private set; }
 
         public void SetContextualHelp(ContextualHelp contextualHelp) => ContextualHelp = contextualHelp;
@@ -166,14 +164,12 @@ namespace Autodesk.Revit.UI
             Name = data.Name;
             ItemText = data.Text;
             ToolTip = data.ToolTip;
-            LongDescription = data.LongDescription;
             contextualHelp = data.ContextualHelp;
         }
 
         public string Name { get; }
         public string ItemText { get; set; }
         public string ToolTip { get; set; }
-        public string LongDescription { get; set; }
         public bool Enabled { get; set; } = true;
 
         public ContextualHelp GetContextualHelp() => contextualHelp;
