@@ -315,6 +315,7 @@ namespace Brimeto.AuthAPI {
       Mutex mutex = new Mutex(false, "NORRALINAuthAPI_10a1823164e8");
       try {
         if (!mutex.WaitOne(2000)) {
+          mutex.Dispose();
           return null;
         }
       }
@@ -426,7 +427,7 @@ namespace Brimeto.AuthAPI {
       this.AboutBrimetoCommand = new SimpleRelayCommand(async o => { await this.OpenUrl(@"/"); });
       this.CompanyWebCommand = new SimpleRelayCommand(async o => { if (Company?.web != null)  await this.OpenUrl(Company.web); });
       this.SignInCommand = new SimpleRelayCommand(async o => { NORRALINDialogHost dh = this.GetDialogHost(o); if (dh != null && !dh.IsOpen) await dh.ShowDialog(new LoginFlowDialog()); });
-      this.SignOutCommand = new SimpleRelayCommand(async o => { using (GetGlobalCookieLock()) { Cookie = null; } await this.Update(); });
+      this.SignOutCommand = new SimpleRelayCommand(async o => { using (var cookieLock = GetGlobalCookieLock()) if (cookieLock != null) try { Cookie = null; } finally { cookieLock.ReleaseMutex(); } await this.Update(); });
       this.OpenSSOUrlCommand = new SimpleRelayCommand(async url => { await this.OpenUrl(url); });
 
       this.AppShowSpecificHelpCommand = new SimpleRelayCommand(o => {

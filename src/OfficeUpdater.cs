@@ -19,7 +19,7 @@ namespace Brimeto.AuthAPI {
 			using (var okey = RegistryHelper.GetRegistryKey(officeKeyStr, false)) {
 				foreach(var a in okey.GetSubKeyNames()) {
 					try {
-						double v = double.Parse(a);
+						double v = double.Parse(a, System.Globalization.CultureInfo.InvariantCulture);
 					} catch {continue;}
 					if (allowNetworkLocations) {
 						using (var akey = RegistryHelper.GetRegistryKey(string.Format(securityKeyStr, officeKeyStr, a), true)) {

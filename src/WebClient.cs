@@ -50,6 +50,7 @@ namespace Brimeto.AuthAPI {
 					var tmp = mutex;
 					mutex = null;
 					if (!string.IsNullOrWhiteSpace(_cookie)) UserStatus.Cookie = _cookie;
+					try { tmp.ReleaseMutex(); } catch (ApplicationException) { }
 					tmp.Dispose();
 				}
 			}

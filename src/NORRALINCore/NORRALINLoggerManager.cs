@@ -136,7 +136,7 @@ namespace Brimeto.AuthAPI
 
         public static Logger ClassLogger()
         {
-            var className = new StackTrace().GetFrame(4).GetMethod().DeclaringType.FullName;
+            var className = new StackTrace().GetFrames().Skip(1).Select(f => f.GetMethod().DeclaringType).First(t => t.Assembly != typeof(Lazy<>).Assembly).FullName;
             return Instance.GetLogger(className);
         }
     }

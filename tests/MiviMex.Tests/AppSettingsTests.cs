@@ -82,6 +82,9 @@ namespace MiviMex.Tests
             string folder = NORRALINLoggerManager.AppLogDir;
             Assert.EndsWith(Path.Combine("Brimeto", "Logs", TestRun.AppName), folder);
 
+            // a class logger is named after the class that asks for it, from a static field or through a Lazy
+            Assert.Equal(typeof(StaticFieldLogging).FullName, StaticFieldLogging.Log.Name);
+            Assert.Equal(typeof(NORRALINApplication).FullName, NORRALINApplication.Logger.Name);
             NORRALINApplication.Logger.Info("logging test");
             NORRALINLoggerManager.Instance.Flush();
 
@@ -93,6 +96,11 @@ namespace MiviMex.Tests
                 Assert.Contains("logging test", log);
             }
         }
+    }
+
+    internal class StaticFieldLogging
+    {
+        public static readonly NLog.Logger Log = NORRALINLoggerManager.ClassLogger();
     }
 
     [Collection("Machine")]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -103,6 +104,7 @@ namespace MiviMex.Tests
             string personal = TempFolder();
             string defaultFolder = Path.Combine(Cleanup.AppData, "Microsoft", "Custom Templates");
             bool defaultExisted = Directory.Exists(defaultFolder);
+            var culture = CultureInfo.CurrentCulture;
             try
             {
                 using (var options = RegistryHelper.GetRegistryKey(office + "/98.0/Excel/Options", true))
@@ -110,6 +112,9 @@ namespace MiviMex.Tests
                 RegistryHelper.GetRegistryKey(office + "/97.0/Excel/Options", true).Close();
                 RegistryHelper.GetRegistryKey(office + "/Common", true).Close();
 
+                Assert.Equal(new[] { defaultFolder, personal }.ToHashSet(), OfficeUpdater.GetOfficeTemplateLocations().ToHashSet());
+                // the version keys are read the same under a culture whose decimal separator is not a dot
+                CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
                 Assert.Equal(new[] { defaultFolder, personal }.ToHashSet(), OfficeUpdater.GetOfficeTemplateLocations().ToHashSet());
                 using (var options = RegistryHelper.GetRegistryKey(office + "/97.0/Excel/Options"))
                     Assert.Null(options.GetValue("PersonalTemplates"));
@@ -121,6 +126,7 @@ namespace MiviMex.Tests
             }
             finally
             {
+                CultureInfo.CurrentCulture = culture;
                 Cleanup.Key(Registry.CurrentUser, office + "/98.0");
                 Cleanup.Key(Registry.CurrentUser, office + "/97.0");
                 Cleanup.Key(Registry.CurrentUser, office + "/Common");

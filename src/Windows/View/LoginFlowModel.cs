@@ -114,12 +114,13 @@ namespace Brimeto.AuthAPI.View
 
 				await Task.Delay(1500);
 
-				if (!res["company_logo"].IsNullOrEmpty())
+				if (!(res?["company_logo"]).IsNullOrEmpty())
 				{
 					CompanyLogoUrl = (string)res["company_logo"];
 				}
 
-				if (!res["generated_token"].IsNullOrEmpty() && (bool)res["generated_token"]) Status = LoginFlowState.Token;
+				if (!(res?["generated_token"]).IsNullOrEmpty() && (bool)res["generated_token"]) Status = LoginFlowState.Token;
+				else Status = LoginFlowState.Email;
 			}
 
 			IsEnabled = true;
