@@ -37,7 +37,7 @@ namespace MiviMex.Tests
             uiDocument.Selection.UserPick = pick;
             var data = new ExternalCommandData { Application = new UIApplication(doc.Application) { ActiveUIDocument = uiDocument } };
             message = "";
-            return new ScrModel().Process(data, ref message, new ElementSet());
+            return new SectionCreatorModel().Process(data, ref message, new ElementSet());
         }
 
         private static List<ViewSection> Sections(Document doc) => new FilteredElementCollector(doc).OfClass(typeof(ViewSection)).Cast<ViewSection>().ToList();

@@ -15,13 +15,13 @@ using Brimeto.Ribbon.SelectionFilters;
 
 namespace Brimeto.Ribbon.SectionCreator
 {
-    public class ScrModel : NORRALINModel
+    public class SectionCreatorModel : NORRALINModel
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private PlanarFace planarFace;
         private PlanarFace PlanarFace { get => planarFace; set { if (object.Equals(planarFace, value)) return; planarFace = value; NotifyPropertyChanged("PlanarFace"); } }
 
-        public ScrModel() { }
+        public SectionCreatorModel() { }
 
         public override Result Process(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
@@ -62,8 +62,8 @@ namespace Brimeto.Ribbon.SectionCreator
 
             bBox = RotateBBox(bBox, vecTyped);
 
-            ViewFamilyType facd = GetFirstViewType(doc);
-            View view = CreateSection(uiApp, facd, bBox);
+            ViewFamilyType viewType = GetFirstViewType(doc);
+            CreateSection(uiApp, viewType, bBox);
 
             return Result.Succeeded;
         }
@@ -108,11 +108,7 @@ namespace Brimeto.Ribbon.SectionCreator
                 parrVec = planarFace.XVector;
             }
 
-            Document doc = element.Document;
-
-            var resultList = new Tuple<XYZ, XYZ>(normVec, parrVec);
-
-            return resultList;
+            return new Tuple<XYZ, XYZ>(normVec, parrVec);
         }
 
         //rotates the bounding box so that its Z axis follows the face normal and its X axis the parallel vector
@@ -199,9 +195,7 @@ namespace Brimeto.Ribbon.SectionCreator
         {
             var distance = SignedDistanceTo(plane, p);
 
-            XYZ pointOnPlane = p - (distance * plane.Normal);
-
-            return pointOnPlane;
+            return p - (distance * plane.Normal);
         }
 
         //generic function that calculates the distance of a point P to the plane
@@ -213,7 +207,7 @@ namespace Brimeto.Ribbon.SectionCreator
      }
 
     [Transaction(TransactionMode.Manual)]
-    public class Command : AbstractCommand<ScrModel, Brimeto.AuthAPI.View.NORRALINDummyModalView<ScrModel>>
+    public class Command : AbstractCommand<SectionCreatorModel, Brimeto.AuthAPI.View.NORRALINDummyModalView<SectionCreatorModel>>
     {
         public override LeaseManager GetAppInfo() { return UserStatus.Status.LeaseManagerFromAssembly("SectionCreator", Assembly.GetExecutingAssembly(), "<LICENSE_PUBLIC_KEY_JWK>", true); }
     }

@@ -69,8 +69,7 @@ namespace Brimeto.Ribbon.Utils
 
         public string XYZToString(XYZ pt)
         {
-            string str = string.Format("{0}, {1}, {2}", Math.Round(pt.X), Math.Round(pt.Y), Math.Round(pt.Z));
-            return str;
+            return string.Format("{0}, {1}, {2}", Math.Round(pt.X), Math.Round(pt.Y), Math.Round(pt.Z));
         }
 
         public static Viewport GetViewport(View view, ICollection<ElementId> possibleViewports)
@@ -92,8 +91,6 @@ namespace Brimeto.Ribbon.Utils
 
         public static ScheduleSheetInstance GetScheduleViewport(View view, IEnumerable<ScheduleSheetInstance> possibleViewports)
         {
-            Document doc = view.Document;
-
             foreach (ScheduleSheetInstance scheduleInstance in possibleViewports)
             {
                 if (scheduleInstance != null)
@@ -109,10 +106,8 @@ namespace Brimeto.Ribbon.Utils
         }
         public static FamilyInstance GetTitleblock(Document doc, ElementId sheetId)
         {
-            FamilyInstance item = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).OfCategory(BuiltInCategory.OST_TitleBlocks).Cast<FamilyInstance>()
+            return new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).OfCategory(BuiltInCategory.OST_TitleBlocks).Cast<FamilyInstance>()
                 .FirstOrDefault((FamilyInstance q) => q.OwnerViewId == sheetId);
-
-            return item;
         }
 
         public static string GetPathToBundleResources(Autodesk.Revit.UI.UIApplication uiApp)
@@ -198,9 +193,7 @@ namespace Brimeto.Ribbon.Utils
         {
             // Path to Revit.ini file
             string filename = "Revit.ini";
-            var path = Path.Combine(GetRevitAppDataPath(version_number), filename);
-
-            return path;
+            return Path.Combine(GetRevitAppDataPath(version_number), filename);
         }
 
         public static string GetLocalFilesDirectory(string versionNumber)
@@ -251,9 +244,7 @@ namespace Brimeto.Ribbon.Utils
             XYZ minPt = bBox.Min;
             XYZ maxPt = bBox.Max;
             Line bBoxLine = Line.CreateBound(minPt, maxPt);
-            XYZ centroid = bBoxLine.Evaluate(0.5, true);
-
-            return centroid;
+            return bBoxLine.Evaluate(0.5, true);
         }
 
         public static bool VectorsAreParallel(XYZ v1, XYZ v2)
@@ -268,7 +259,6 @@ namespace Brimeto.Ribbon.Utils
         {
             double angle = v1.AngleTo(v2);
             angle = Math.Round(angle, 10);
-            double piRounded = Math.Round(Math.PI, 10);
             return angle == 0;
         }
 
@@ -285,13 +275,13 @@ namespace Brimeto.Ribbon.Utils
         {
             foreach (GeometryObject curr in geomElem)
             {
-                if (curr is Curve candidate)
-                    curves.Append(candidate);
-                else if (curr is Solid candidate1)
-                    solids.Add(candidate1);
-                else if (curr is GeometryInstance candidate2)
+                if (curr is Curve curve)
+                    curves.Append(curve);
+                else if (curr is Solid solid)
+                    solids.Add(solid);
+                else if (curr is GeometryInstance instance)
                 {
-                    GeometryElement geometryInstanceElement = candidate2.GetInstanceGeometry();
+                    GeometryElement geometryInstanceElement = instance.GetInstanceGeometry();
                     if (geometryInstanceElement != null)
                         AddCurvesAndSolids(geometryInstanceElement, ref curves, ref solids);
                 }
@@ -326,9 +316,7 @@ namespace Brimeto.Ribbon.Utils
             //Create a solid
             List<CurveLoop> cLs = new List<CurveLoop>() { cL };
             Solid mainSolid = GeometryCreationUtilities.CreateExtrusionGeometry(cLs, XYZ.BasisZ, h);
-            Solid solidTran = SolidUtils.CreateTransformed(mainSolid, box.Transform);
-
-            return solidTran;
+            return SolidUtils.CreateTransformed(mainSolid, box.Transform);
         }
 
         public static void CreateModelLine(Document doc, XYZ vector, XYZ origin, double length = 1)
@@ -348,7 +336,7 @@ namespace Brimeto.Ribbon.Utils
 
                 SketchPlane sketchPlane = SketchPlane.Create(doc, plane);
 
-                ModelCurve modelCurve = doc.Create.NewModelCurve(geomLine, sketchPlane);
+                doc.Create.NewModelCurve(geomLine, sketchPlane);
 
                 tx.Commit();
             }
@@ -365,7 +353,7 @@ namespace Brimeto.Ribbon.Utils
 
                 SketchPlane sketchPlane = SketchPlane.Create(doc, plane);
 
-                ModelCurve modelCurve = doc.Create.NewModelCurve(line, sketchPlane);
+                doc.Create.NewModelCurve(line, sketchPlane);
 
                 tx.Commit();
             }
@@ -376,7 +364,7 @@ namespace Brimeto.Ribbon.Utils
             ElementId categoryId = new ElementId(BuiltInCategory.OST_GenericModel);
             string appId = doc.Application.ActiveAddInId.ToString();
 
-            GeometryObject solid = BoxToSolid(box) as GeometryObject;
+            GeometryObject solid = BoxToSolid(box);
             var solids = new List<GeometryObject>()
             {
                 solid
@@ -467,7 +455,7 @@ namespace Brimeto.Ribbon.Utils
 
                                 if (dist == 0)
                                 {
-                                    return face as PlanarFace;
+                                    return face;
                                 }
                             }
                         }
@@ -493,9 +481,7 @@ namespace Brimeto.Ribbon.Utils
             RevitLinkInstance link = null;
             Element element = Utils.GetElementFromRef(doc, pickedRef, ref link);
 
-            Face face = Utils.GetFaceFromElement(element, pickedRef, link);
-
-            return face;
+            return Utils.GetFaceFromElement(element, pickedRef, link);
         }
 
         public static Autodesk.Revit.DB.Curve GetCurve(Autodesk.Revit.UI.UIDocument uiDoc, string msg)
@@ -555,13 +541,11 @@ namespace Brimeto.Ribbon.Utils
 
         public static ElementId GetLastCreatedElementId(Document doc)
         {
-            ElementId id = new FilteredElementCollector(doc)
+            return new FilteredElementCollector(doc)
                 .WhereElementIsNotElementType()
                 .ToElementIds()
                 .OrderByDescending((ElementId x) => x.GetValue())
                 .FirstOrDefault();
-            
-            return id;
         }
 
         public static void ShowInfoTD(string instruction, string content)
