@@ -16,23 +16,23 @@ namespace Brimeto.AuthAPI {
 			var officeKeyStr = @"Software/Microsoft/Office";
 			var securityKeyStr = @"{0}/{1}/Excel/Security/Trusted Locations";
 			var optionsKeyStr = @"{0}/{1}/Excel/Options";
-			using (var okey = RegistryHelper.GetRegistryKey(officeKeyStr, false)) {
-				foreach(var a in okey.GetSubKeyNames()) {
+			using (var officeKey = RegistryHelper.GetRegistryKey(officeKeyStr, false)) {
+				foreach(var version in officeKey.GetSubKeyNames()) {
 					try {
-						double v = double.Parse(a, System.Globalization.CultureInfo.InvariantCulture);
+						double.Parse(version, System.Globalization.CultureInfo.InvariantCulture);
 					} catch {continue;}
 					if (allowNetworkLocations) {
-						using (var akey = RegistryHelper.GetRegistryKey(string.Format(securityKeyStr, officeKeyStr, a), true)) {
-							akey.SetValue("AllowNetworkLocations", 1, RegistryValueKind.DWord);
+						using (var securityKey = RegistryHelper.GetRegistryKey(string.Format(securityKeyStr, officeKeyStr, version), true)) {
+							securityKey.SetValue("AllowNetworkLocations", 1, RegistryValueKind.DWord);
 						}
 					}
 
-					using (var okey2 = RegistryHelper.GetRegistryKey(string.Format(optionsKeyStr, officeKeyStr, a), configure)) {
+					using (var optionsKey = RegistryHelper.GetRegistryKey(string.Format(optionsKeyStr, officeKeyStr, version), configure)) {
 						var tplDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Microsoft", "Custom Templates");
-						if (okey2.GetValueNames().Contains("PersonalTemplates")) {
-							tplDir = (string)okey2.GetValue("PersonalTemplates");
+						if (optionsKey.GetValueNames().Contains("PersonalTemplates")) {
+							tplDir = (string)optionsKey.GetValue("PersonalTemplates");
 						} else if (configure) {
-							okey2.SetValue("PersonalTemplates", tplDir);
+							optionsKey.SetValue("PersonalTemplates", tplDir);
 						}
 						if (configure && !Directory.Exists(tplDir)) Directory.CreateDirectory(tplDir);
 						locations.Add(tplDir);

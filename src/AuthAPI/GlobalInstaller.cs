@@ -53,12 +53,11 @@ namespace Brimeto.AuthAPI
 			if (path == null)
 			{
 				//Give if a try and DL
-				string fn = InstallerExeTmp;
 				using (var wc = new System.Net.WebClient())
 				{
-					await wc.DownloadFileTaskAsync(GetInstallerUrl(), fn);
+					await wc.DownloadFileTaskAsync(GetInstallerUrl(), InstallerExeTmp);
 				}
-				path = fn;
+				path = InstallerExeTmp;
 			}
 			return path;
 		}
@@ -172,17 +171,17 @@ namespace Brimeto.AuthAPI
 
 		static void CleanupOldStartup()
 		{
-			using (RegistryKey hklm = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Default))
+			using (RegistryKey hkcu = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Default))
 			{
-				RegistryKey kha = hklm.OpenSubKey("Software");
+				RegistryKey key = hkcu.OpenSubKey("Software");
 				foreach (string k in new string[] { "Microsoft", "Windows", "CurrentVersion" })
 				{
-					var oldSub = kha.OpenSubKey(k);
-					kha.Close();
-					kha = oldSub;
+					var oldSub = key.OpenSubKey(k);
+					key.Close();
+					key = oldSub;
 				}
 					
-				RegistryKey run = kha.OpenSubKey("Run", true);
+				RegistryKey run = key.OpenSubKey("Run", true);
 
 				if (run.GetValueNames().Contains(InstallerDisplayName))
 				{

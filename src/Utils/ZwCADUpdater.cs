@@ -22,13 +22,13 @@ namespace Brimeto.AuthAPI
         {
             var ret = new List<Tuple<string, string, string>>();
             string installPath = "Software/ZWSOFT/ZWCAD";
-            RegistryKey revitKey = RegistryHelper.GetRegistryKey(installPath, false);
-            if (revitKey != null)
+            RegistryKey zwcadKey = RegistryHelper.GetRegistryKey(installPath, false);
+            if (zwcadKey != null)
             {
-                string[] versions = revitKey.GetSubKeyNames();
+                string[] versions = zwcadKey.GetSubKeyNames();
                 foreach (string version in versions)
                 {
-                    RegistryKey subKey = revitKey.OpenSubKey(version);
+                    RegistryKey subKey = zwcadKey.OpenSubKey(version);
                     if (subKey != null)
                     {
                         var productKeys = subKey.GetSubKeyNames();
@@ -37,8 +37,7 @@ namespace Brimeto.AuthAPI
                             RegistryKey productKey = subKey.OpenSubKey(key);
                             if (productKey != null)
                             {
-                                var tp = new Tuple<string, string, string>(version, key, $"{installPath}/{version}/{key}");
-                                ret.Add(tp);
+                                ret.Add(new Tuple<string, string, string>(version, key, $"{installPath}/{version}/{key}"));
                             }
                         }
                     }
@@ -55,11 +54,11 @@ namespace Brimeto.AuthAPI
                 name = (string)jsonApp["full_name"];
             foreach (JToken token in (JArray)jsonApp["zwcad_plugins"])
             {
-                var zwpjo = token as JObject;
-                if (zwpjo == null || (new string[] { "name", "dll" }).Any(x => !zwpjo.ContainsKey(x)))
+                var plugin = token as JObject;
+                if (plugin == null || (new string[] { "name", "dll" }).Any(x => !plugin.ContainsKey(x)))
                     continue;
-                var cmdName = (string)zwpjo["name"];
-                var dll = (string)zwpjo["dll"];
+                var cmdName = (string)plugin["name"];
+                var dll = (string)plugin["dll"];
                 foreach (Tuple<string,string,string> zw in versions)
                 {
                     var regPath = $"{zw.Item3}/Applications/{cmdName}";
