@@ -8,7 +8,7 @@ namespace Brimeto.AuthAPI.View
 
 	/// <summary>
 	/// Trial process model.
-	/// If data binding ruins your code completely, you can use notifyWeaver 4.*
+	/// If data binding ruins your code completely, you can use PropertyChanged.Fody 4.*
 	/// </summary>
 	public class TrialFlowModel : INotifyPropertyChanged
 	{
