@@ -367,10 +367,10 @@ namespace Brimeto.AuthAPI {
           .Where(el => el is DialogHost || TagMatches(el, "BrimetoContainer"));
         var result = resultEnum.FirstOrDefault(d => d is DialogHost) as DialogHost;
         if (result != null) return new NORRALINDialogHost() { DialogHost = result };
-        var result2 = resultEnum.FirstOrDefault(d => TagMatches(d, "BrimetoContainer")) as Panel;
-        if (result2 != null) {
+        var container = resultEnum.FirstOrDefault(d => TagMatches(d, "BrimetoContainer")) as Panel;
+        if (container != null) {
           DialogHost dh = new DialogHost() { CloseOnClickAway = true};
-          result2.Children.Add(dh);
+          container.Children.Add(dh);
           Panel.SetZIndex(dh, 99);
           return new NORRALINDialogHost() { DialogHost = dh };
         }

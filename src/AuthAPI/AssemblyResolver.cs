@@ -26,11 +26,11 @@ namespace Brimeto.AuthAPI {
             // search both the calling and the executing assemblies
             Assembly[] assemblies = new[] { (Assembly.GetCallingAssembly()), (Assembly.GetExecutingAssembly()), };
 
-            AssemblyName assname = new AssemblyName(args.Name);
-            Assembly ass = null;
+            AssemblyName assemblyName = new AssemblyName(args.Name);
+            Assembly resolved = null;
 
             foreach (string prefix in namespaces) {
-                string asmname = prefix + assname.Name + ".dll";
+                string asmname = prefix + assemblyName.Name + ".dll";
                 foreach (Assembly asm in assemblies) {
                     // try to locate an adjacent file
                     string asmlocation = asm.Location;
@@ -40,11 +40,11 @@ namespace Brimeto.AuthAPI {
                     if (!string.IsNullOrWhiteSpace(asmfolder) && Directory.Exists(asmfolder)) {
                         string asmpath = Path.Combine(asmfolder, asmname);
                         if (File.Exists(asmpath))
-                            ass = Assembly.LoadFrom(asmpath);
+                            resolved = Assembly.LoadFrom(asmpath);
                     }
 
                     // try to access an embedded assembly resource
-                    if (ass == null) {
+                    if (resolved == null) {
                         byte[] data = null;
 
                         var resnames = asm.GetManifestResourceNames();
@@ -56,14 +56,14 @@ namespace Brimeto.AuthAPI {
                         }
 
                         if (data != null)
-                            ass = Assembly.Load(data);
+                            resolved = Assembly.Load(data);
                     }
 
-                    if (ass != null) {
+                    if (resolved != null) {
                         if (loadSatellites)
-                            LoadSatelliteAssemblies(ass);
+                            LoadSatelliteAssemblies(resolved);
 
-                        return ass;
+                        return resolved;
                     }
                 }
             }

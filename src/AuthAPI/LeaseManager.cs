@@ -511,9 +511,9 @@ namespace Brimeto.AuthAPI
             {
                 // Try preferred reigstry location first 
                 var registry = new RegistryHelper($"NORRALIN{Name}");
-                string inst_wers = registry.GetProductSetting("InstalledVersion");
-                if (!string.IsNullOrWhiteSpace(inst_wers)) {
-                    return inst_wers;
+                string installedVersion = registry.GetProductSetting("InstalledVersion");
+                if (!string.IsNullOrWhiteSpace(installedVersion)) {
+                    return installedVersion;
                 } else {
                     // Fall back to duplicate entry
                     return Settings.GetProductSetting("InstalledVersion");

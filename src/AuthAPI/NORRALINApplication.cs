@@ -34,7 +34,7 @@ namespace Brimeto.AuthAPI
         
         internal NORRALINApplication(string uuid) {
             Uuid = uuid;
-            Urls = new ReadOnlyDictionary<string, string>((IDictionary<string, string>) MutableUrls);
+            Urls = new ReadOnlyDictionary<string, string>(MutableUrls);
             InstallInformation = new AppInstallInformation(Uuid, Uuid);
         }
 

@@ -17,7 +17,7 @@ namespace Brimeto.AuthAPI
             get
             {
                 if (!DialogHost.Dispatcher.CheckAccess()) {
-                    return (bool)DialogHost.Dispatcher.Invoke(() => DialogHost.IsOpen);
+                    return DialogHost.Dispatcher.Invoke(() => DialogHost.IsOpen);
                 } else {
                     return DialogHost.IsOpen;
                 }

@@ -36,18 +36,18 @@ namespace Brimeto.Launcher
 
         internal static AbstractAppLauncher GetAppLauncher(string appName)
         {
-            var launcherChannels = !string.IsNullOrWhiteSpace(appName)
+            var launcherTypes = !string.IsNullOrWhiteSpace(appName)
                 ? GetTypes(Assembly.GetExecutingAssembly())
                     .Where(t => t != null && !t.IsAbstract && typeof(AbstractAppLauncher).IsAssignableFrom(t))
                 : null;
-            if (launcherChannels != null)
+            if (launcherTypes != null)
             {
-                foreach (var launcherChannel in launcherChannels)
+                foreach (var launcherType in launcherTypes)
                 {
-                    var launcherChannelInstance = Activator.CreateInstance(launcherChannel) as AbstractAppLauncher;
-                    if (launcherChannelInstance.AppName.ToLower() == appName.Split('-').First().Replace("NORRALIN", "").ToLower())
+                    var launcher = Activator.CreateInstance(launcherType) as AbstractAppLauncher;
+                    if (launcher.AppName.ToLower() == appName.Split('-').First().Replace("NORRALIN", "").ToLower())
                     {
-                        return launcherChannelInstance;
+                        return launcher;
                     }
                 }
             }

@@ -14,13 +14,13 @@ namespace Brimeto.AuthAPI.View
         
         static ResourceDictionary _theme = null;
         
-        static string _ass = null;
+        static string _assemblyName = null;
         public static string Assembly
         {
             get
             {
-                if (string.IsNullOrWhiteSpace(_ass)) _ass = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
-                return _ass;
+                if (string.IsNullOrWhiteSpace(_assemblyName)) _assemblyName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
+                return _assemblyName;
             }
         }
         

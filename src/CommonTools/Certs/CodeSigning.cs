@@ -44,7 +44,6 @@ public static class CodeSigning {
             asm.GetManifestResourceStream(certRes).CopyTo(ms);
             certBytes = ms.ToArray();
         }
-        X509Certificate2 cert = new X509Certificate2(certBytes);
-        return cert;
+        return new X509Certificate2(certBytes);
     }
 }

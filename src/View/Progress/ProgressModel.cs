@@ -10,7 +10,7 @@ namespace Brimeto.AuthAPI.View
     public class ProgressModel : INotifyPropertyChanged
     {
         string _windowTitle;
-        LeaseManager _applm;
+        LeaseManager _appLeaseManager;
         public event PropertyChangedEventHandler PropertyChanged;
         public event EventHandler FlowEnding;
         /// <summary>
@@ -57,12 +57,12 @@ namespace Brimeto.AuthAPI.View
         /// </summary>
         public LeaseManager AppLeaseManager
         {
-            get => _applm;
+            get => _appLeaseManager;
             private set
             {
-                if (Equals(_applm, value))
+                if (Equals(_appLeaseManager, value))
                     return;
-                _applm = value;
+                _appLeaseManager = value;
                 OnPropertyChanged(nameof(AppLeaseManager));
             }
         }
