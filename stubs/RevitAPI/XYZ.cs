@@ -85,6 +85,7 @@ namespace Autodesk.Revit.DB
         public XYZ BasisY { get; }
         public XYZ BasisZ { get; }
         public XYZ Origin { get; set; }
+        public bool IsIdentity => BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ) && Origin.IsAlmostEqualTo(XYZ.Zero);
 
         internal double Determinant => BasisX.DotProduct(BasisY.CrossProduct(BasisZ));
 

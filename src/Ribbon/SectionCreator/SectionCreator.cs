@@ -73,10 +73,10 @@ namespace Brimeto.Ribbon.SectionCreator
         public static CurveLoop CreateRectangle(Plane p, XYZ min, XYZ max)
         {
             XYZ pA = min;
-            Transform transX = Transform.CreateTranslation(p.XVec * 3);
+            Transform transX = Transform.CreateTranslation(p.XVec * (max - min).DotProduct(p.XVec));
             XYZ pB = transX.OfPoint(pA);
             XYZ pC = max;
-            Transform transY = Transform.CreateTranslation(p.YVec * 2);
+            Transform transY = Transform.CreateTranslation(p.YVec * (max - min).DotProduct(p.YVec));
             XYZ pD = transY.OfPoint(pA);
 
             IList<Curve> curves = new List<Curve>();

@@ -419,7 +419,7 @@ namespace Brimeto.Ribbon.Utils
             if (link != null)
             { 
                 var linkTransform = link.GetTotalTransform();
-                if (linkTransform.Origin != XYZ.Zero)
+                if (!linkTransform.IsIdentity)
                 {
                     geomElem = geomElem.GetTransformed(linkTransform);
                 }
