@@ -43,7 +43,7 @@ namespace Brimeto.AuthAPI {
 		}
 
 		public static async Task InstallRemoteOfficeTemplate(string templateUri) {
-			System.Net.WebClient wc = new System.Net.WebClient();
+			using System.Net.WebClient wc = new System.Net.WebClient();
 			var uri = new Uri(templateUri);
 			string filename = uri.Segments.Last();
 			foreach(var tpls in GetOfficeTemplateLocations(true, true)) {

@@ -292,7 +292,7 @@ namespace Brimeto.AuthAPI {
       string email = this.Person?.Email;
       string token = await GetUserToken();
       if (string.IsNullOrWhiteSpace(email) || string.IsNullOrWhiteSpace(token)) return FormURL(absolute);
-      return $"{LoginURL}?next={absolute}&email={email}&token={token}";
+      return $"{LoginURL}?next={WebUtility.UrlEncode(absolute)}&email={WebUtility.UrlEncode(email)}&token={WebUtility.UrlEncode(token)}";
     }
 
     internal async Task<bool> UseTrialForApp(NORRALINApplication app) {
@@ -300,7 +300,7 @@ namespace Brimeto.AuthAPI {
       try {
         string url = app.Urls["trial"];
         string email = this.Person?.Email;
-        string full_url = FormURL(url) + "?json=true&email=" + email;
+        string full_url = FormURL(url) + "?json=true&email=" + WebUtility.UrlEncode(email);
         using (var wc = new WebClient()) { var result = await wc.DownloadStringTaskAsync(full_url); }
         IsBusy = false;
         return true;
@@ -481,7 +481,7 @@ namespace Brimeto.AuthAPI {
         }
       });
 
-      this.AppNeedHelpCommand = new SimpleRelayCommand(o => {
+      this.AppNeedHelpCommand = new SimpleRelayCommand(async o => {
         string url = Brimeto.AuthAPI.View.Texts.BIMSupportURL;
         NORRALINApplication app = null;
         if (o is LeaseManager lmo) app = lmo.Application;
@@ -489,7 +489,7 @@ namespace Brimeto.AuthAPI {
         if (app != null) {
           if (!string.IsNullOrWhiteSpace(app?.MainCategory) && app.MainCategory.ToLowerInvariant() == "autocad") url = Brimeto.AuthAPI.View.Texts.CADSupportURL;
         }
-        OpenUrl(url);
+        await OpenUrl(url);
       });
 
       this.AppNeedsUpdateCommand = new SimpleRelayCommand(async o => {

@@ -50,12 +50,13 @@ namespace Brimeto.AuthAPI
         {
             get
             {
-                if (RegistryKey == null) return null;
-                var str = (string)RegistryKey.GetValue("QuietUninstallString", null);
+                using var key = RegistryKey;
+                if (key == null) return null;
+                var str = (string)key.GetValue("QuietUninstallString", null);
                 if (!string.IsNullOrWhiteSpace(str)) return str;
                 else
                 {
-                    str = (string)RegistryKey.GetValue("UninstallString", null);
+                    str = (string)key.GetValue("UninstallString", null);
                     return str;
                 }
             }

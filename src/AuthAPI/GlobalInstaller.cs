@@ -115,7 +115,7 @@ namespace Brimeto.AuthAPI
 
 		public static RegistryKey ClickOnceRegistryKey(string displayName, bool writeable = true)
 		{
-			RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall");
+			using RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall");
 			string[] packages = key.GetSubKeyNames();
 			for (int i = 0; i < packages.Length; i++)
 			{
@@ -125,6 +125,7 @@ namespace Brimeto.AuthAPI
 				{
 					return layerKey;
 				}
+				layerKey.Close();
 			}
 			return null;
 		}
@@ -181,7 +182,8 @@ namespace Brimeto.AuthAPI
 					key = oldSub;
 				}
 					
-				RegistryKey run = key.OpenSubKey("Run", true);
+				using RegistryKey run = key.OpenSubKey("Run", true);
+				key.Close();
 
 				if (run.GetValueNames().Contains(InstallerDisplayName))
 				{
@@ -200,7 +202,7 @@ namespace Brimeto.AuthAPI
 		{
 			if (UpdatedStartupTask) return true;
 			CleanupOldStartup();
-			TaskService ts = new TaskService();
+			using TaskService ts = new TaskService();
 
 			var assembly = Assembly.GetExecutingAssembly();
 			var att = (System.Reflection.AssemblyCompanyAttribute)System.Attribute.GetCustomAttribute(assembly, typeof(System.Reflection.AssemblyCompanyAttribute));
@@ -213,7 +215,7 @@ namespace Brimeto.AuthAPI
 			var globalInstallLogonAction = new ExecAction(execFile, "--background", null);
 
 			TaskDefinition td = ts.NewTask();
-			Microsoft.Win32.TaskScheduler.Task oldTask = ts.GetTask(UpdateTaskName);
+			using Microsoft.Win32.TaskScheduler.Task oldTask = ts.GetTask(UpdateTaskName);
 			if (oldTask != null)
 				td = oldTask.Definition;
 
@@ -244,7 +246,7 @@ namespace Brimeto.AuthAPI
 				}
 				if (retry)
 				{
-					EnsureStartupTask(false, false);
+					await EnsureStartupTask(false, false);
 				}
 			}
 		}

@@ -523,6 +523,7 @@ namespace Brimeto.AuthAPI
             {
                 if (String.Equals(InstalledVersion, value, StringComparison.Ordinal)) return;
                 Settings.SetProductSetting("InstalledVersion", value);
+                new RegistryHelper($"NORRALIN{Name}").SetProductSetting("InstalledVersion", value);
                 OnPropertyChanged(nameof(InstalledVersion));
             }
         }

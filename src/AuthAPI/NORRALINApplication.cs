@@ -373,6 +373,7 @@ namespace Brimeto.AuthAPI
                 Directory.CreateDirectory(destinationFolder);
                 Logger.Debug("Extracting Config {ConfigName} [{ConfigVersion}]", name, version); 
                 ZipFile.ExtractToDirectory(tempDownloadPath, destinationFolder);
+                File.Delete(tempDownloadPath);
                 Logger.Debug("Extracted Config {ConfigName} [{ConfigVersion}]", name, version);
 
                 // and write the version:

@@ -72,11 +72,13 @@ namespace Brimeto.Utils {
 
             var rkey = GetRegistryKey(subpath, false);
             bool found = rkey == null || !rkey.GetSubKeyNames().Contains(basename);
+            rkey?.Close();
             if (found)
                 return false;
 
             rkey = GetRegistryKey(subpath, true);
             rkey.DeleteSubKeyTree(basename, false);
+            rkey.Close();
             return true;
         }
 
@@ -114,8 +116,8 @@ namespace Brimeto.Utils {
                 var subkeys = current.GetSubKeyNames().Select(x => x.ToUpperInvariant());
                 bool found = subkeys.Contains(key.ToUpperInvariant());
                 if (!found) {
-                    if (!writable) return null;
-                    current.CreateSubKey(key);
+                    if (!writable) { current.Close(); return null; }
+                    current.CreateSubKey(key).Close();
                 }
                 var key2 = current.OpenSubKey(key, writable);
                 current.Close();

@@ -22,19 +22,19 @@ namespace Brimeto.AuthAPI
         {
             var ret = new List<Tuple<string, string, string>>();
             string installPath = "Software/ZWSOFT/ZWCAD";
-            RegistryKey zwcadKey = RegistryHelper.GetRegistryKey(installPath, false);
+            using RegistryKey zwcadKey = RegistryHelper.GetRegistryKey(installPath, false);
             if (zwcadKey != null)
             {
                 string[] versions = zwcadKey.GetSubKeyNames();
                 foreach (string version in versions)
                 {
-                    RegistryKey subKey = zwcadKey.OpenSubKey(version);
+                    using RegistryKey subKey = zwcadKey.OpenSubKey(version);
                     if (subKey != null)
                     {
                         var productKeys = subKey.GetSubKeyNames();
                         foreach (var key in productKeys)
                         {
-                            RegistryKey productKey = subKey.OpenSubKey(key);
+                            using RegistryKey productKey = subKey.OpenSubKey(key);
                             if (productKey != null)
                             {
                                 ret.Add(new Tuple<string, string, string>(version, key, $"{installPath}/{version}/{key}"));
@@ -62,7 +62,7 @@ namespace Brimeto.AuthAPI
                 foreach (Tuple<string,string,string> zw in versions)
                 {
                     var regPath = $"{zw.Item3}/Applications/{cmdName}";
-                    RegistryKey regKey = RegistryHelper.GetRegistryKey(regPath, true);
+                    using RegistryKey regKey = RegistryHelper.GetRegistryKey(regPath, true);
                     var loader = Path.Combine(bundleDir, "Contents", "Windows", $"zwcad{zw.Item1}", dll);
                     if (!File.Exists(loader))
                         continue;
